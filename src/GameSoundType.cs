@@ -1,0 +1,19 @@
+/// <summary>
+/// Sound effects that SoundManager.PlaySoundByType knows.
+/// </summary>
+public enum GameSoundType
+{
+	TapTapStart,
+	PlayerDie,
+	UIScrollTap,
+	UIGetWing,
+	UIGachaResult,
+	ClickButton,
+	CoinDown,
+	GetCoin,
+	CoinInHole,
+	UIBanner,
+	UIOpenGift,
+	NewScore,
+	FootStep
+}
