@@ -57,6 +57,7 @@ namespace Play
 					UICamera.Notify(widget, "OnClick", null);
 					UICamera.hoveredObject = null;
 					Host.RunFrame();
+					Host.RunFrame();
 					break;
 				case "hold":
 				case "release":
@@ -88,6 +89,7 @@ namespace Play
 					break;
 				case "load":
 					Application.LoadLevel(int.Parse(arg));
+					Host.RunFrame();
 					Host.RunFrame();
 					break;
 				case "quit":

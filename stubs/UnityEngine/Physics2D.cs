@@ -37,7 +37,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal bool Live { get { return !destroyed && enabledFlag && !Host.pendingDestroy.Contains(gameObject) && gameObject.activeInHierarchy; } }
+		internal bool Live { get { return !destroyed && enabledFlag && !Host.pendingDestroy.Contains(this) && !Host.pendingDestroy.Contains(gameObject) && gameObject.activeInHierarchy; } }
 	}
 
 	public class BoxCollider2D : Collider2D

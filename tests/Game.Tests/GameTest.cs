@@ -26,12 +26,12 @@ public abstract class GameTest : IDisposable
 
 	protected static GameManager Game { get { return GameManager.Instance; } }
 
-	/// <summary>Saved progress to start from, as "Key=1" (an int) or "Key=text".</summary>
+	/// <summary>Saved progress to start from, as "Key=1" (an int) or "Key=text" and "Key=\"1\"" (text).</summary>
 	protected static void Saved(params string[] values)
 	{
 		foreach (string[] kv in values.Select(v => v.Split('=')))
 		{
-			if (int.TryParse(kv[1], out int n)) PlayerPrefs.SetInt(kv[0], n); else PlayerPrefs.SetString(kv[0], kv[1]);
+			if (int.TryParse(kv[1], out int n)) PlayerPrefs.SetInt(kv[0], n); else PlayerPrefs.SetString(kv[0], kv[1].Trim('"'));
 		}
 		PlayerPrefs.Save();
 	}
@@ -61,6 +61,17 @@ public abstract class GameTest : IDisposable
 		Start(seed);
 		LegManager.Instance.spawnDelay = legDelay;
 		Do("wait 0.5", "tap");
+	}
+
+	protected static float PlayerX { get { return Game.mPlayer.transform.position.x; } }
+
+	/// <summary>Holds the turn button towards x until the runner gets there, then lets go.</summary>
+	protected string RunTo(float x)
+	{
+		bool right = x > PlayerX;
+		string said = Do(right ? "hold right" : "hold left");
+		for (int i = 0; i < 600 && (right ? PlayerX < x : PlayerX > x); i++) said += Do("wait 0.01");
+		return said + Do(right ? "release right" : "release left");
 	}
 
 	protected static T Find<T>(string name = null) where T : Component

@@ -77,8 +77,7 @@ public class ProgressTests : GameTest
 	[InlineData(6, 360)]
 	public void TheWaitGrowsWithTheSpinsTaken(int spins, int minutes)
 	{
-		PlayerPrefs.SetString("TotalSpinsCount", spins.ToString());
-		Saved("LastFreeSpinDate=" + DateTime.Now.AddMinutes(-1).ToFileTimeUtc());
+		Saved("TotalSpinsCount=\"" + spins + "\"", "LastFreeSpinDate=" + DateTime.Now.AddMinutes(-1).ToFileTimeUtc());
 		Start();
 
 		TimeSpan left = Game.GetTimeToNextSpin();
