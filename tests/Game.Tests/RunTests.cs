@@ -196,6 +196,33 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void ARunnerIsRevivedOnceAtMost()
+	{
+		StampedWithRevive();
+		Do("click RevivePanel/BtnRevive", "wait 3.5");
+		LegsAt(PlayerX);
+		Do("wait 0.5");
+
+		Assert.False(Shown(Game.revivePanel));
+		Assert.True(Shown(Game.endPanel));
+	}
+
+	[Theory]
+	[InlineData(0, 3)]
+	[InlineData(10, 2)]
+	public void NoReviveWithoutABestOrThreePoints(int best, int score)
+	{
+		Saved("HighScore=" + best);
+		StartRun();
+		Game.AddScore(score);
+		LegsAt(PlayerX);
+		Do("wait 0.5");
+
+		Assert.False(Shown(Game.revivePanel));
+		Assert.True(Shown(Game.endPanel));
+	}
+
+	[Fact]
 	public void SkipEndsTheRun()
 	{
 		StampedWithRevive();
