@@ -118,7 +118,8 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static void DeleteAll() { Values.Clear(); }
+		/// <summary>A new world reads the file again.</summary>
+		internal static void Forget() { values = null; }
 
 		public static void Save()
 		{

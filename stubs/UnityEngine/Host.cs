@@ -58,6 +58,7 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			Input.Clear();
 			Physics2D.contacts.Clear();
+			PlayerPrefs.Forget();
 		}
 
 		/// <summary>Destroys every object not kept by DontDestroyOnLoad, builds the level, then wakes it.</summary>
