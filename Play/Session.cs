@@ -151,8 +151,8 @@ namespace Play
 			if (gm && gm.mPlayer)
 			{
 				IEnumerable<float> pickups = Active<Coin>().Select(c => c.transform.position.x).Concat(Active<Gift>().Select(g => g.transform.position.x));
-				Console.WriteLine("player {0} legs {1} pickups {2} at x {3}", gm.mPlayer.transform.position, Active<BodyMove>().Count(),
-					pickups.Count(), string.Join(" ", pickups.Select(x => x.ToString("F1", CultureInfo.InvariantCulture))));
+				Console.WriteLine("player {0} legs {1} pickups {2}{3}", gm.mPlayer.transform.position, Active<BodyMove>().Count(), pickups.Count(),
+					string.Concat(pickups.Select((x, i) => (i == 0 ? " at x " : " ") + x.ToString("F1", CultureInfo.InvariantCulture))));
 			}
 			if (Active<Spawner>().Any()) Console.WriteLine("enemies " + Active<SpriteRenderer>().Count(r => r.gameObject.name.StartsWith("Enemy")));
 		}

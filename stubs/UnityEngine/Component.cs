@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
@@ -28,11 +27,6 @@ namespace UnityEngine
 		{
 			found.AddRange(t.GetComponents<T>());
 			foreach (Transform child in t.children) if (child.gameObject.activeSelf) Collect(child, found);
-		}
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			gameObject.SendMessage(methodName, value, options);
 		}
 	}
 

@@ -14,8 +14,6 @@ namespace UnityEngine
 		public int layer;
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("GameObject") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;

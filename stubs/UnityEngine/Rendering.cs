@@ -3,7 +3,6 @@
 // texture, textures whose PNG encoding is handed to BigGustave, an Animator whose state is the
 // last trigger set (its controller is a blank placeholder), and sound that prints a line.
 using System;
-using System.Collections.Generic;
 using BigGustave;
 
 namespace UnityEngine
@@ -22,9 +21,7 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(); }
 	}
 
 	public enum TextureFormat { RGB24 }
@@ -91,7 +88,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 1f);
 		public RenderTexture targetTexture;
@@ -150,10 +146,9 @@ namespace UnityEngine
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
 		string state = string.Empty;
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public void SetTrigger(string name) { state = name; }
-		public void SetFloat(string name, float value) { floats[name] = value; }
+		public void SetFloat(string name, float value) { }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = state }; }
 	}
 

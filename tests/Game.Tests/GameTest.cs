@@ -94,5 +94,6 @@ public abstract class GameTest : IDisposable
 		Time.timeScale = 1;
 		AudioListener.volume = 1;
 		if (Directory.Exists(save)) Directory.Delete(save, true);
+		Assert.Empty(Host.exceptions);
 	}
 }

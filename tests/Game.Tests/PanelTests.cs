@@ -176,7 +176,6 @@ public class PanelTests : GameTest
 		Do("click SettingPanel/ButtonRestore", "click SettingPanel/ButtonRemoveAds", "click SettingPanel/ButtonMail", "click SettingPanel/ButtonSound");
 		Assert.Contains("sound buttonSound", Do("click SettingPanel/ButtonClose"));
 		Assert.True(Shown(Game.menuPanel) && !Shown(Game.settingPanel));
-		Assert.Empty(Host.exceptions);
 	}
 
 	[Fact]

@@ -253,7 +253,6 @@ public class RunTests : GameTest
 		Assert.Contains("leaderboard: not signed in", Do("click EndPanel/ButtonRank"));
 		Do("click EndPanel/ButtonShare", "click EndPanel/RemoveAds");
 		Assert.Equal(250, GameManager.Coin);
-		Assert.Empty(Host.exceptions);
 	}
 
 	[Fact]
