@@ -170,9 +170,8 @@ public class EndPanel : MonoBehaviour
         if (ts.TotalSeconds > 0)
         {
             giftBool = false;
-            // Adding a minute rounds up. Example: 4 min 30 s shows 5. Minutes is the 0 to 59
-            // component, so whole hours are dropped.
-            int min = (ts + System.TimeSpan.FromMinutes(1)).Minutes;
+            // Adding a minute rounds up. Example: 4 min 30 s shows 5; hours count as minutes.
+            int min = (int)(ts + System.TimeSpan.FromMinutes(1)).TotalMinutes;
             tmpStr = string.Format("距离获取礼包还有{0}分钟", min);
             showGift = Random.Range(0, 5) < 6;
         }

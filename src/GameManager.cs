@@ -489,8 +489,7 @@ public class GameManager : MonoBehaviour {
 		if (t.TotalSeconds < -1) {
 			DateTime now = getNowTime();
 
-			// The local time is written as if it were UTC; this stays consistent only because
-			// reads and writes both go through getNowTime.
+			// getNowTime is UTC, so the saved file time means the same moment in any time zone.
 			string str = now.ToFileTimeUtc().ToString();
 			PlayerPrefs.SetString ("LastFreeSpinDate",str);
 			PlayerPrefs.Save ();
@@ -517,7 +516,7 @@ public class GameManager : MonoBehaviour {
 	public  DateTime getNowTime()
 	{
 		try {
-			return System.DateTime.Now;
+			return System.DateTime.UtcNow;
 		}catch{
 		}
 		return System.DateTime.UtcNow;

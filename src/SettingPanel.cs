@@ -16,14 +16,15 @@ public class SettingPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the sound and vibrate icons are refreshed here. The battery sprites change only when
-    /// toggled.
+    /// Refreshes the sound, battery and vibrate icons from the saved settings.
     /// </summary>
     public void Show()
     {
         gameObject.SetActive(true);
 
         SoundIcon.spriteName = GameManager.SoundOff ? "orange_jy" : "orange_sy";
+        Batterybg.spriteName = GameManager.BatterySave ? "button_6" : "button_1";
+        BatteryIcon.spriteName = GameManager.BatterySave ?  "white_sd" : "ywllow_sd";
         VibrateIcon.spriteName = GameManager.Vibrate ? "green_zd" : "green_gbzd";
     }
 

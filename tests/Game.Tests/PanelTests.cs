@@ -176,6 +176,12 @@ public class PanelTests : GameTest
 		Do("click SettingPanel/ButtonRestore", "click SettingPanel/ButtonRemoveAds", "click SettingPanel/ButtonMail", "click SettingPanel/ButtonSound");
 		Assert.Contains("sound buttonSound", Do("click SettingPanel/ButtonClose"));
 		Assert.True(Shown(Game.menuPanel) && !Shown(Game.settingPanel));
+
+		// After a restart, opening settings shows what was saved.
+		Start();
+		Do("wait 0.5", "click MenuPanel/BtnSetting");
+		Assert.Equal("button_6", Game.settingPanel.Batterybg.spriteName);
+		Assert.Equal("white_sd", Game.settingPanel.BatteryIcon.spriteName);
 	}
 
 	[Fact]

@@ -68,19 +68,31 @@ public class ProgressTests : GameTest
 		Assert.True(DateTime.FromFileTimeUtc(restarted) <= DateTime.Now);
 	}
 
+	/// <summary>Each wait, with the clock's time zone ahead of UTC, behind it, or UTC itself.</summary>
 	[Theory]
-	[InlineData(1, 3)]
-	[InlineData(2, 6)]
-	[InlineData(3, 30)]
-	[InlineData(4, 60)]
-	[InlineData(5, 180)]
-	[InlineData(6, 360)]
-	public void TheWaitGrowsWithTheSpinsTaken(int spins, int minutes)
+	[InlineData(1, 3, "Asia/Shanghai")]
+	[InlineData(2, 6, "America/New_York")]
+	[InlineData(3, 30, "UTC")]
+	[InlineData(4, 60, "UTC")]
+	[InlineData(5, 180, "UTC")]
+	[InlineData(6, 360, "UTC")]
+	public void TheWaitGrowsWithTheSpinsTaken(int spins, int minutes, string zone)
 	{
-		Saved("TotalSpinsCount=\"" + spins + "\"", "LastFreeSpinDate=" + DateTime.Now.AddMinutes(-1).ToFileTimeUtc());
-		Start();
+		string was = Environment.GetEnvironmentVariable("TZ");
+		Environment.SetEnvironmentVariable("TZ", zone);
+		TimeZoneInfo.ClearCachedData();
+		try
+		{
+			Saved("TotalSpinsCount=\"" + spins + "\"", "LastFreeSpinDate=" + DateTime.Now.AddMinutes(-1).ToFileTimeUtc());
+			Start();
 
-		TimeSpan left = Game.GetTimeToNextSpin();
-		Assert.InRange(left.TotalMinutes, minutes - 1.01, minutes - 0.99);
+			TimeSpan left = Game.GetTimeToNextSpin();
+			Assert.InRange(left.TotalMinutes, minutes - 1.01, minutes - 0.99);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("TZ", was);
+			TimeZoneInfo.ClearCachedData();
+		}
 	}
 }

@@ -258,12 +258,12 @@ public class RunTests : GameTest
 	[Fact]
 	public void TheGiftBannerCountsTheMinutesLeftAndTheButtonsLeadOn()
 	{
-		Saved("TotalSpinsCount=\"3\"", "LastFreeSpinDate=" + System.DateTime.Now.AddMinutes(-1).ToFileTimeUtc());
+		Saved("TotalSpinsCount=\"5\"", "LastFreeSpinDate=" + System.DateTime.Now.AddMinutes(-1).ToFileTimeUtc());
 		StartRun();
 		Game.GameOver();
 		Do("wait 1");
 
-		Assert.Equal("距离获取礼包还有29分钟", Game.endPanel.giftLable.text);
+		Assert.Equal("距离获取礼包还有179分钟", Game.endPanel.giftLable.text);
 		Assert.False(Game.endPanel.giftButton.activeSelf);
 		Assert.False(Game.endPanel.bannerPrize.activeSelf);
 		Assert.Contains("no active widget", Do("click EndPanel/ButtonGift"));
