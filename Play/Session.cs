@@ -33,7 +33,13 @@ namespace Play
 		{
 			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			string arg = w.Length > 1 ? w[1] : string.Empty;
-			switch (w.Length == 0 ? string.Empty : w[0])
+			string command = w.Length == 0 ? string.Empty : w[0];
+			if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float n) && (command == "wait" || command == "drag" || command == "load"))
+			{
+				Console.WriteLine(command + " takes a number");
+				return true;
+			}
+			switch (command)
 			{
 				case "":
 					break;
@@ -67,7 +73,7 @@ namespace Play
 					Host.RunFrame();
 					break;
 				case "drag":
-					float dx = float.Parse(arg, CultureInfo.InvariantCulture);
+					float dx = n;
 					for (int i = 0; i <= 10; i++)
 					{
 						Input.SetMouse(Middle + new Vector3(dx * i / 10, 0, 0), true);
@@ -77,18 +83,23 @@ namespace Play
 					Host.RunFrame();
 					break;
 				case "key":
+					if (arg != "escape")
+					{
+						Console.WriteLine("unknown key " + arg);
+						break;
+					}
 					Input.PressKey(KeyCode.Escape);
 					Host.RunFrame();
 					break;
 				case "wait":
-					int frames = (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) * 60);
+					int frames = (int)Math.Round(n * 60);
 					for (int i = 0; i < frames && !Host.quitRequested; i++) Host.RunFrame();
 					break;
 				case "show":
 					Show();
 					break;
 				case "load":
-					Application.LoadLevel(int.Parse(arg));
+					Application.LoadLevel((int)n);
 					Host.RunFrame();
 					Host.RunFrame();
 					break;

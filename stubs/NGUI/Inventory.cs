@@ -54,9 +54,10 @@ public class InvEquipment : MonoBehaviour
 
 	public InvGameItem GetItem(InvBaseItem.Slot slot) { return equipped.TryGetValue(slot, out InvGameItem item) ? item : null; }
 
-	/// <summary>Puts the item in the slot and returns what was there.</summary>
+	/// <summary>Puts the item in the slot and returns what was there; an item of another slot is handed back.</summary>
 	public InvGameItem Replace(InvBaseItem.Slot slot, InvGameItem item)
 	{
+		if (item != null && item.baseItem.slot != slot) return item;
 		InvGameItem previous = GetItem(slot);
 		equipped[slot] = item;
 		return previous;

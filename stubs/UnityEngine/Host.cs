@@ -65,6 +65,11 @@ namespace UnityEngine
 		public static void LoadLevel(int index)
 		{
 			pendingLevel = null;
+			if (!levels.ContainsKey(index))
+			{
+				Console.WriteLine("no level " + index);
+				return;
+			}
 			foreach (GameObject g in objects.Where(g => g.transform.parent is null && !g.keepOnLoad).ToList()) DestroyNow(g);
 			var old = new HashSet<GameObject>(objects);
 			suspendWake++;

@@ -64,11 +64,12 @@ public class ExtraTests : GameTest
 		InvGameItem drawn = slots.Select(equipment.GetItem).Except(before).Single();
 		Assert.InRange(drawn.itemLevel, drawn.baseItem.minItemLevel, drawn.baseItem.maxItemLevel);
 
-		InvGameItem weapon = equipment.GetItem(InvBaseItem.Slot.Weapon);
+		// A weapon taken up doesn't go into the shield slot; it goes back into its own.
+		InvGameItem weapon = equipment.GetItem(InvBaseItem.Slot.Weapon), shield = equipment.GetItem(InvBaseItem.Slot.Shield);
 		Do("click Inventory/Weapon", "click Inventory/Shield");
 		Assert.Null(equipment.GetItem(InvBaseItem.Slot.Weapon));
-		Assert.Same(weapon, equipment.GetItem(InvBaseItem.Slot.Shield));
-		Assert.Contains("Weapon/label \"\", Shield/label \"" + weapon.baseItem.name + "\"", Do("show"));
+		Assert.Same(shield, equipment.GetItem(InvBaseItem.Slot.Shield));
+		Assert.Contains("Weapon/label \"" + weapon.baseItem.name + "\", Shield/label \"" + shield.baseItem.name + "\"", Do("click Inventory/Weapon", "show"));
 	}
 
 	[Fact]

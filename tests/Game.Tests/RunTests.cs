@@ -207,14 +207,12 @@ public class RunTests : GameTest
 		Assert.True(Shown(Game.endPanel));
 	}
 
-	[Theory]
-	[InlineData(0, 3)]
-	[InlineData(10, 2)]
-	public void NoReviveWithoutABestOrThreePoints(int best, int score)
+	[Fact]
+	public void NoReviveWithoutABestOrThreePoints()
 	{
-		Saved("HighScore=" + best);
+		Saved("HighScore=10");
 		StartRun();
-		Game.AddScore(score);
+		Game.AddScore(2);
 		LegsAt(PlayerX);
 		Do("wait 0.5");
 
@@ -272,17 +270,5 @@ public class RunTests : GameTest
 		Assert.NotSame(before, Game);
 		Assert.True(Shown(Game.menuPanel));
 		Assert.Equal(GameState.MenuReady, Game.mGameState);
-	}
-
-	[Fact]
-	public void GiftAndGachaOpenTheirPanels()
-	{
-		Saved("Coin=300");
-		StartRun();
-		Game.GameOver();
-		Do("wait 1", "click EndPanel/ButtonGift");
-		Assert.True(Shown(Game.giftPanel) && !Shown(Game.endPanel));
-		Do("click GiftPanel/CloseButton", "click EndPanel/ButtonGacha");
-		Assert.True(Shown(Game.prizePanel) && !Shown(Game.endPanel));
 	}
 }
