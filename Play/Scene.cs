@@ -313,7 +313,8 @@ namespace Play
 			GameObject go = Obj("Player" + id, prefabs);
 			go.AddComponent<SpriteRenderer>();
 			go.AddComponent<Animator>();
-			Fill(go.AddComponent<SwitchSkins>());
+			// One skin for each leg name that PlayerControl looks for.
+			go.AddComponent<SwitchSkins>().skins = Enumerable.Range(0, 4).Select(i => (RuntimeAnimatorController)Asset(typeof(RuntimeAnimatorController), "skins" + i)).ToArray();
 			go.AddComponent<Rigidbody2D>();
 			go.AddComponent<BoxCollider2D>().size = new Vector2(1, 1.4f);
 			Trigger(go, new Vector2(1.2f, 1.6f));
@@ -363,6 +364,10 @@ namespace Play
 			foot.layer = 8;
 			foot.AddComponent<SpriteRenderer>();
 			Trigger(foot, new Vector2(2, 2));
+			// A planted foot stands solid, wide enough that a runner against it stays clear of the Foot trigger.
+			GameObject sole = Obj("Sole", foot.transform);
+			sole.layer = 8;
+			sole.AddComponent<BoxCollider2D>().size = new Vector2(3, 2);
 			SingleLegUpAndDown step = foot.AddComponent<SingleLegUpAndDown>();
 			step.particleFootDust = dust;
 			GameObject skin = Obj("Leg", foot.transform, 0, 4);

@@ -162,7 +162,8 @@ namespace Play
 			if (gm && gm.mPlayer)
 			{
 				IEnumerable<float> pickups = Active<Coin>().Select(c => c.transform.position.x).Concat(Active<Gift>().Select(g => g.transform.position.x));
-				Console.WriteLine("player {0} legs {1} pickups {2}{3}", gm.mPlayer.transform.position, Active<BodyMove>().Count(), pickups.Count(),
+				IEnumerable<string> feet = Active<SingleLegUpAndDown>().OrderBy(f => f.transform.position.x).Select(f => f.transform.position.x.ToString("F1", CultureInfo.InvariantCulture) + (f.transform.position.y < -4.9f ? " down" : " up"));
+				Console.WriteLine("player {0} legs {1}{2} pickups {3}{4}", gm.mPlayer.transform.position, Active<BodyMove>().Count(), string.Concat(feet.Select((f, i) => (i == 0 ? " feet " : ", ") + f)), pickups.Count(),
 					string.Concat(pickups.Select((x, i) => (i == 0 ? " at x " : " ") + x.ToString("F1", CultureInfo.InvariantCulture))));
 			}
 			if (Active<Spawner>().Any()) Console.WriteLine("enemies " + Active<SpriteRenderer>().Count(r => r.gameObject.name.StartsWith("Enemy")));

@@ -60,11 +60,14 @@ public class RunTests : GameTest
 	{
 		StartRun();
 		Do("wait 2.5");
-		LegsAt(PlayerX + 2.2f);
-		Do("hold right");
+		// Legs019's right foot stays planted 5 ahead while its left foot takes the first step.
+		Object.Instantiate(LegManager.Instance.legs[0], new Vector3(PlayerX + 10, 0, 0), Quaternion.identity);
+		float foot = PlayerX + 5;
+		Do("hold right", "wait 1");
 
-		Assert.Same(Game.mPlayer.GetComponent<SwitchSkins>().skins[0], Game.mPlayer.GetComponent<Animator>().runtimeAnimatorController);
+		Assert.Same(Game.mPlayer.GetComponent<SwitchSkins>().skins[3], Game.mPlayer.GetComponent<Animator>().runtimeAnimatorController);
 		Assert.Equal(GameState.GameRun, Game.mGameState);
+		Assert.InRange(PlayerX, foot - 2.1f, foot - 1.9f);
 	}
 
 	[Fact]
