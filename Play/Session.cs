@@ -73,13 +73,12 @@ namespace Play
 					Host.RunFrame();
 					break;
 				case "drag":
-					float dx = n;
 					for (int i = 0; i <= 10; i++)
 					{
-						Input.SetMouse(Middle + new Vector3(dx * i / 10, 0, 0), true);
+						Input.SetMouse(Middle + new Vector3(n * i / 10, 0, 0), true);
 						Host.RunFrame();
 					}
-					Input.SetMouse(Middle + new Vector3(dx, 0, 0), false);
+					Input.SetMouse(Middle + new Vector3(n, 0, 0), false);
 					Host.RunFrame();
 					break;
 				case "key":
