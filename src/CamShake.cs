@@ -32,6 +32,9 @@ public class CamShake : MonoBehaviour {
 		if (myTime > 0) {
 			transform.localPosition = myLocalPos + Random.onUnitSphere * ac.Evaluate (myTime) * spread;
 			myTime -= Time.deltaTime * m;
+			if (myTime <= 0) {
+				transform.localPosition = myLocalPos;
+			}
 		}
 	}
 }

@@ -27,6 +27,9 @@ public class CaptureCam : MonoBehaviour
 		captureWidth = Screen.width;
 		captureHeight = Screen.height;
 
+		if (rt != null) {
+			Destroy (rt);
+		}
 		rt = new RenderTexture(captureWidth, captureHeight, 24);
 		cameraComponent.targetTexture = rt;
 		cameraComponent.Render();
@@ -50,6 +53,10 @@ public class CaptureCam : MonoBehaviour
 			File.WriteAllBytes (path, bytes);
 			screenShot.Apply ();
             
+			if (pola != null) {
+				Destroy (pola);
+			}
+			pola = screenShot;
 			polaroidRenderer.sprite = Sprite.Create(screenShot, new Rect(0f,0f,captureWidth,captureHeight), new Vector2(0.5f, 0.5f));
 		}
 	}
@@ -70,6 +77,10 @@ public class CaptureCam : MonoBehaviour
 
 			// The file is still written when no renderer is given.
 			if (polaroidRenderer) {
+				if (pola != null) {
+					Destroy (pola);
+				}
+				pola = screenShot;
 				polaroidRenderer.mainTexture = screenShot;
 			}
 		}

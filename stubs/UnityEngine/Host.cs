@@ -200,6 +200,7 @@ namespace UnityEngine
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 			}
+			else o.destroyed = true;
 		}
 
 		static void MarkDestroyed(GameObject g)
