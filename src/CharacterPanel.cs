@@ -107,7 +107,7 @@ public class CharacterPanel : MonoBehaviour
 		{            
 			// Both lists are filled in prefab order, so players[i] and points[i] must keep the
 			// same index as playerPrefabs[i].
-			var player = Instantiate(playerPrefabs [i]) as Character;
+			var player = Instantiate(playerPrefabs [i]);
 
 			//set parent at first
 			player.transform.parent = characterAnchor;
@@ -115,7 +115,7 @@ public class CharacterPanel : MonoBehaviour
 			// two cancel when the anchor is at points[i]. Example: i = 3 gives 2.1 and -2.1.
 			player.transform.localPosition = new Vector3 (i * charGap, 0f, 0f);
 
-			points.Add(new Vector3((-(float)i) * charGap, -0.2f, 0f - 0.8f));
+			points.Add(new Vector3(-i * charGap, -0.2f, 0f - 0.8f));
 
 			players.Add(player);
 

@@ -140,7 +140,7 @@ public class GameManager : MonoBehaviour {
 		// never stacks a second copy.
 		if (mBlackFade != null && GameObject.Find("BlackFade") == null)
 		{
-			GameObject fade = Instantiate (mBlackFade) as GameObject;
+			GameObject fade = Instantiate (mBlackFade);
 			fade.name = "BlackFade";
 		}
 	}
@@ -197,7 +197,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		// Throws KeyNotFoundException if the saved character id has no entry in mPlayerPrefabs.
-		mPlayer = Instantiate (characterPrefabs [mCurrentCharId]) as PlayerControl;
+		mPlayer = Instantiate (characterPrefabs [mCurrentCharId]);
 		mPlayer.transform.parent = transform;
 		mPlayer.transform.position = Vector3.zero + new Vector3 (0,-4.8f,0);
 
@@ -235,7 +235,7 @@ public class GameManager : MonoBehaviour {
 		// example, rote 10 can give (6, 0, -8) relative to the player.
 		Vector2 point= UnityEngine.Random.insideUnitCircle.normalized  * rote;
 		Vector3 pos = mPlayer.transform.position + new Vector3(point.x,0,point.y);
-		GameObject monster=UnityEngine.Object.Instantiate (mon, pos, Quaternion.identity) as GameObject;
+		GameObject monster=UnityEngine.Object.Instantiate (mon, pos, Quaternion.identity);
 		monster.transform.LookAt (mPlayer.transform);
 		
 	}

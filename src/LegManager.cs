@@ -96,25 +96,25 @@ public class LegManager : MonoBehaviour
 				if(UnityEngine.Random.Range(0,5) < 2){
 					// Range(0,6)-3 is an integer offset from -3 to 2, because the int overload
 					// excludes its upper bound.
-					BodyMove body1 = (Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnLeftPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnLeftPoint.rotation) as GameObject).GetComponent<BodyMove>() ;
+					BodyMove body1 = Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnLeftPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnLeftPoint.rotation).GetComponent<BodyMove>() ;
 					body1.isLeft = true;
 					spwanIndex ++;
 
 					yield return new WaitForSeconds (UnityEngine.Random.Range(0f,2f));
 
-					BodyMove body2 = (Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnRightPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnRightPoint.rotation) as GameObject).GetComponent<BodyMove>();
+					BodyMove body2 = Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnRightPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnRightPoint.rotation).GetComponent<BodyMove>();
 					body2.isLeft = false;
 					spwanIndex ++;
 				}else{
 
 
-					BodyMove body2 = (Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnRightPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnRightPoint.rotation) as GameObject).GetComponent<BodyMove>();
+					BodyMove body2 = Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnRightPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnRightPoint.rotation).GetComponent<BodyMove>();
 					body2.isLeft = false;
 					spwanIndex ++;
 
 					yield return new WaitForSeconds (UnityEngine.Random.Range(0f,2f));
 
-					BodyMove body1 =  (Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnLeftPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnLeftPoint.rotation) as GameObject).GetComponent<BodyMove>();
+					BodyMove body1 =  Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnLeftPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnLeftPoint.rotation).GetComponent<BodyMove>();
 					body1.isLeft = true;
 					spwanIndex ++;
 				}
@@ -122,10 +122,10 @@ public class LegManager : MonoBehaviour
 			}else{
 
 				if(UnityEngine.Random.Range(0,2) < 1){
-					BodyMove body = (Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnLeftPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnLeftPoint.rotation) as GameObject).GetComponent<BodyMove>();
+					BodyMove body = Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnLeftPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnLeftPoint.rotation).GetComponent<BodyMove>();
 					body.isLeft = true;
 				}else{
-					BodyMove body = (Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnRightPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnRightPoint.rotation) as GameObject).GetComponent<BodyMove>();
+					BodyMove body = Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnRightPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnRightPoint.rotation).GetComponent<BodyMove>();
 					body.isLeft = false;
 
 				}

@@ -33,7 +33,7 @@ public class Shadow : MonoBehaviour {
 			transform.position = new Vector3( target.position.x - gap, transform.position.y, transform.position.z );
 		}
 
-		float scale = (float)(target.position.y - initPosY)/30f;
+		float scale = (target.position.y - initPosY)/30f;
 		transform.localScale = new Vector3( 1f - scale, 0.6f, 1f );
 	}
 

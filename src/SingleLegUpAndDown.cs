@@ -76,7 +76,7 @@ public class SingleLegUpAndDown : MonoBehaviour
 	private void moveUpEnd()
 	{
 		if (particleFootDust) {
-			GameObject obj = Instantiate (particleFootDust, transform) as GameObject;
+			GameObject obj = Instantiate (particleFootDust, transform);
 			obj.transform.localPosition = new Vector3 (0.3f, -4, 0);
 		}
 

@@ -38,7 +38,9 @@ namespace UnityEngine
 			return copy;
 		}
 
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
 		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
 
 		public static void Destroy(Object obj) { if (obj) Host.pendingDestroy.Add(obj); }
 

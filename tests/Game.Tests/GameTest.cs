@@ -84,7 +84,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>A pair of legs from the scene's first set, put down with its left foot at x.</summary>
 	protected static BodyMove LegsAt(float x)
 	{
-		var legs = (GameObject)UnityEngine.Object.Instantiate(LegManager.Instance.legs[1], new Vector3(x, 0, 0), Quaternion.identity);
+		var legs = UnityEngine.Object.Instantiate(LegManager.Instance.legs[1], new Vector3(x, 0, 0), Quaternion.identity);
 		return legs.GetComponent<BodyMove>();
 	}
 
