@@ -33,9 +33,9 @@ public class LegManager : MonoBehaviour
 
 	public void StartSpawn(){
 
-		// Theme 0 and ThemeBrown both pick the dinosaur legs; any theme not listed falls back to
-		// the generic set.
-		if(GameManager.Instance.mGameTheme == 0 || GameManager.Instance.mGameTheme == GameTheme.ThemeBrown ){
+		// ThemeDeelight and ThemeBrown both pick the dinosaur legs; any theme not listed falls back
+		// to the generic set.
+		if(GameManager.Instance.mGameTheme == GameTheme.ThemeDeelight || GameManager.Instance.mGameTheme == GameTheme.ThemeBrown ){
 			useLegs = dinosaurLegs;
 		}else if(GameManager.Instance.mGameTheme == GameTheme.ThemeBeach1 ||  GameManager.Instance.mGameTheme == GameTheme.ThemeBeach2){
 			useLegs = beachLegs;
