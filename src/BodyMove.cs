@@ -19,9 +19,8 @@ public class BodyMove : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 p = leftLeg.transform.localPosition;
 		// The body is destroyed once either leg reaches local x 75 or -75.
-		if (p.x >= 75 || rightLeg.transform.localPosition.x <= -75)
+		if (leftLeg.transform.localPosition.x >= 75 || rightLeg.transform.localPosition.x <= -75)
 		{
 			Destroy(gameObject);
 		}

@@ -48,9 +48,8 @@ public class Coin : MonoBehaviour {
             transform.position = mParent.position;
         }
 
-		Vector3 pos = transform.position;
 		// A coin leaving either side is replaced by a new spawn, just as a scored one is.
-		if (pos.x >= GameManager.ScreenRight || transform.position.x <= GameManager.ScreenLeft)
+		if (transform.position.x >= GameManager.ScreenRight || transform.position.x <= GameManager.ScreenLeft)
 		{
 			PickupManager.Instance.SpawnCoin(0.3f);
 			Destroy(gameObject);

@@ -154,9 +154,7 @@ public class GameManager : MonoBehaviour {
 
 		// Screen pixel (0,0) is the bottom-left corner, so its world x is the left edge;
 		// (Screen.width,0) gives the right edge.
-		Vector3 screenStart = Camera.main.ScreenToWorldPoint(Vector3.zero);
-
-		ScreenLeft = screenStart.x;
+		ScreenLeft = Camera.main.ScreenToWorldPoint(Vector3.zero).x;
 		ScreenRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0)).x;  
 
 		// Data loads before InitGame because InitPlayer looks up mCurrentCharId in

@@ -61,8 +61,7 @@ public class Gift : MonoBehaviour {
             transform.position = mParent.position;
         }
 
-		Vector3 pos = transform.position;
-		if (pos.x >= GameManager.ScreenRight || transform.position.x <= GameManager.ScreenLeft)
+		if (transform.position.x >= GameManager.ScreenRight || transform.position.x <= GameManager.ScreenLeft)
 		{
 			// A gift leaving the screen spawns a coin, not another gift.
 			PickupManager.Instance.SpawnCoin(0.3f);

@@ -56,9 +56,7 @@ public class PlayerControl : MonoBehaviour {
 				RaycastHit2D bodyHit = Physics2D.Linecast( transform.position, obstacleCheck.position, 1 << LayerMask.NameToLayer("Ground" ) );
 				BodyMove bodyComponent = bodyHit.collider.gameObject.GetComponentInParent<BodyMove>();
 
-				GameObject bodyTarget = bodyComponent.gameObject;
-
-				string _id = (bodyTarget.name);
+				string _id = bodyComponent.gameObject.name;
 				if( _id.Contains("019") ){
 					skinObj.SwitchSkin(3);
 				}else if( _id.Contains("020") ){
