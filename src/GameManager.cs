@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour {
 
     [HideInInspector]  public string newCharId = "025";
 
-	private float rote = 10;
+	private float radius = 10;
 
     private static int _gameCount;
 
@@ -229,9 +229,9 @@ public class GameManager : MonoBehaviour {
 
 	public void SetMonster(GameObject mon){
     
-		// Picks a random point on a circle of radius rote around the player, in the XZ plane; for
-		// example, rote 10 can give (6, 0, -8) relative to the player.
-		Vector2 point= UnityEngine.Random.insideUnitCircle.normalized  * rote;
+		// Picks a random point on a circle of the given radius around the player, in the XZ plane;
+		// for example, radius 10 can give (6, 0, -8) relative to the player.
+		Vector2 point= UnityEngine.Random.insideUnitCircle.normalized  * radius;
 		Vector3 pos = mPlayer.transform.position + new Vector3(point.x,0,point.y);
 		GameObject monster=UnityEngine.Object.Instantiate (mon, pos, Quaternion.identity);
 		monster.transform.LookAt (mPlayer.transform);
@@ -303,12 +303,12 @@ public class GameManager : MonoBehaviour {
 
     public void ReviveOK()
     {
-        mPlayer.PayerRevive();
+        mPlayer.PlayerRevive();
     }
 
     public void ReviveCancel()
     {
-        mPlayer.PayerDie();
+        mPlayer.PlayerDie();
         GameOver();
     }
 

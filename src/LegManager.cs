@@ -20,7 +20,7 @@ public class LegManager : MonoBehaviour
 
 	[HideInInspector]  public float legStepSecond = 1.8f;
 
-	private int spwanIndex;
+	private int spawnIndex;
 
 	private GameObject[] useLegs;
 
@@ -74,7 +74,7 @@ public class LegManager : MonoBehaviour
 		while (true) {
 			// Every 4th spawn shortens the interval by 0.5 s while it stays above 2.5. From 5 this
 			// gives 4.5, 4, 3.5, 3, 2.5, and the interval stops at 2.5.
-			if(spwanIndex > 0 && spwanIndex %4 ==0 && spawnTime > 2.5f
+			if(spawnIndex > 0 && spawnIndex %4 ==0 && spawnTime > 2.5f
 			   &&	GameManager.Instance.isReviving == false
 			   &&	GameManager.Instance.mGameState == GameState.GameRun)
 			{
@@ -83,7 +83,7 @@ public class LegManager : MonoBehaviour
 
 			// Every 6th spawn cuts the step time by 0.08 s while it is above 1, so 1.8 gets down
 			// to about 0.92. Only legs created after the change pick it up.
-			if(spwanIndex >0 &&  spwanIndex%6 ==0 && legStepSecond >1
+			if(spawnIndex >0 &&  spawnIndex%6 ==0 && legStepSecond >1
 			   &&	GameManager.Instance.isReviving == false
 			   &&	GameManager.Instance.mGameState == GameState.GameRun){
 				legStepSecond -= 0.08f;
@@ -91,32 +91,32 @@ public class LegManager : MonoBehaviour
 
 			// The first two spawns are single legs; after that, each loop sends a pair from both
 			// sides up to 2 s apart, choosing the left side first 2 times in 5.
-			if(spwanIndex >= 2){
+			if(spawnIndex >= 2){
 
 				if(UnityEngine.Random.Range(0,5) < 2){
 					// Range(0,6)-3 is an integer offset from -3 to 2, because the int overload
 					// excludes its upper bound.
 					BodyMove body1 = Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnLeftPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnLeftPoint.rotation).GetComponent<BodyMove>() ;
 					body1.isLeft = true;
-					spwanIndex ++;
+					spawnIndex ++;
 
 					yield return new WaitForSeconds (UnityEngine.Random.Range(0f,2f));
 
 					BodyMove body2 = Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnRightPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnRightPoint.rotation).GetComponent<BodyMove>();
 					body2.isLeft = false;
-					spwanIndex ++;
+					spawnIndex ++;
 				}else{
 
 
 					BodyMove body2 = Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnRightPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnRightPoint.rotation).GetComponent<BodyMove>();
 					body2.isLeft = false;
-					spwanIndex ++;
+					spawnIndex ++;
 
 					yield return new WaitForSeconds (UnityEngine.Random.Range(0f,2f));
 
 					BodyMove body1 =  Instantiate(useLegs[UnityEngine.Random.Range(0,useLegs.Length)], spawnLeftPoint.position + new Vector3(UnityEngine.Random.Range(0,6)-3,0,0), spawnLeftPoint.rotation).GetComponent<BodyMove>();
 					body1.isLeft = true;
-					spwanIndex ++;
+					spawnIndex ++;
 				}
 
 			}else{
@@ -130,7 +130,7 @@ public class LegManager : MonoBehaviour
 
 				}
 
-				spwanIndex ++;
+				spawnIndex ++;
 			}
 
 			yield return new WaitForSeconds (spawnTime);

@@ -160,7 +160,7 @@ public class PlayerControl : MonoBehaviour {
 		}
 	}
 
-	public void PayerDie()
+	public void PlayerDie()
 	{
 		Destroy (gameObject);
 	}
@@ -169,7 +169,7 @@ public class PlayerControl : MonoBehaviour {
 	/// Grants three seconds of invulnerability, blinking every 0.1 s until CancelReviveState clears
 	/// isRevive.
 	/// </summary>
-	public void PayerRevive()
+	public void PlayerRevive()
 	{
 		gameObject.SetActive (true);
 		isRevive = true;
