@@ -4,7 +4,7 @@ using Play;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 18 to 21: capture, the second level's components, and the calls no button reaches.</summary>
+/// <summary>Capture, the second level's components, and the calls no button reaches.</summary>
 public class ExtraTests : GameTest
 {
 	static int PngWidth(string path)

@@ -5,7 +5,7 @@ using Play;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9 to 17: the panels around a run, progress across a restart, and the themes.</summary>
+/// <summary>The panels around a run, progress across a restart, and the themes.</summary>
 public class PanelTests : GameTest
 {
 	void EndPanelWith(int coins)

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The saved-progress rules that every job rests on, through GameManager.</summary>
+/// <summary>The saved-progress rules that the game rests on, through GameManager.</summary>
 public class ProgressTests : GameTest
 {
 	[Fact]

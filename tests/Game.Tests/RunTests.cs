@@ -3,7 +3,7 @@ using Play;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 8: from the start to the end panel, through the start program's commands.</summary>
+/// <summary>From the start to the end panel, through the start program's commands.</summary>
 public class RunTests : GameTest
 {
 	[Fact]
