@@ -26,20 +26,17 @@ namespace UnityEngine
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public static Object Instantiate(Object original) { return Clone(original, null); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			Object copy = Clone(original, null);
 			Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
 			t.position = position;
 			t.rotation = rotation;
-			return copy;
+			return (T)copy;
 		}
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
 
 		public static void Destroy(Object obj) { if (obj) Host.pendingDestroy.Add(obj); }
